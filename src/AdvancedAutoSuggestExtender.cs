@@ -384,15 +384,15 @@ namespace BriroRen.AdvancedAutoSuggest {
 
 
             // Starts empty, so the stored value is an empty string whenever no fields were given.
-            string _additionalFieldsError = "";
+            string _resolvedAdditionalFields = "";
             if (_additionalFields != null)
             {
                 // Empty entries are removed, so "A,,B" and a trailing comma both resolve only A
                 // and B. Spaces are not trimmed, so "A, B" looks for an ID of " B".
-                string[] _result = _additionalFields.Split(new char[1] { ',' }, StringSplitOptions.RemoveEmptyEntries);
-                if (_result.Length > 0)
+                string[] _fieldIds = _additionalFields.Split(new char[1] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+                if (_fieldIds.Length > 0)
                 {
-                    foreach (string _fieldId in _result)
+                    foreach (string _fieldId in _fieldIds)
                     {
                         Control _reference = null;
                         // The naming container is searched first so that the field placed next to
@@ -412,16 +412,16 @@ namespace BriroRen.AdvancedAutoSuggest {
                         }
                         // Each entry has the form "ID=ClientID"; for example TextBox1 in a content
                         // placeholder might become "TextBox1=ctl00_Main_TextBox1".
-                        _additionalFieldsError += _reference.ID + "=" + _reference.ClientID + ",";
+                        _resolvedAdditionalFields += _reference.ID + "=" + _reference.ClientID + ",";
                     }
                     // Removes the single trailing comma left by the loop.
-                    _additionalFieldsError = _additionalFieldsError.TrimEnd(new char[1] { ',' });
+                    _resolvedAdditionalFields = _resolvedAdditionalFields.TrimEnd(new char[1] { ',' });
                 }
             }
 
             // This always runs, so a later load stores the resolved list again, or an empty string
             // when no fields were given.
-            SetPropertyValue<string>("AdditionalFields", _additionalFieldsError);
+            SetPropertyValue<string>("AdditionalFields", _resolvedAdditionalFields);
         }
 
         /// <summary>
