@@ -10,7 +10,7 @@ namespace BriroRen.AdvancedAutoSuggest {
     /// The designer and the client script resource tie this server control to its design-time
     /// support and to the browser behavior that reads the properties below.
     /// </summary>
-    [Designer(typeof(BriroRen.AdvancedAutoSuggest.AdvancedAutoSuggestDesigner))]
+    [Designer(typeof(AdvancedAutoSuggestDesigner))]
     [TargetControlType(typeof(Control))]
     [ClientScriptResource("BriroRen.AdvancedAutoSuggest.AdvancedAutoSuggestBehavior", "BriroRen.AdvancedAutoSuggest.AdvancedAutoSuggestBehaviorJammed.js")]
     public class AdvancedAutoSuggestExtender : ExtenderControlBase {
@@ -389,7 +389,7 @@ namespace BriroRen.AdvancedAutoSuggest {
             {
                 // Empty entries are removed, so "A,,B" and a trailing comma both resolve only A
                 // and B. Spaces are not trimmed, so "A, B" looks for an ID of " B".
-                string[] _fieldIds = _additionalFields.Split(new char[1] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+                string[] _fieldIds = _additionalFields.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                 if (_fieldIds.Length > 0)
                 {
                     foreach (string _fieldId in _fieldIds)
@@ -415,7 +415,7 @@ namespace BriroRen.AdvancedAutoSuggest {
                         _resolvedAdditionalFields += _reference.ID + "=" + _reference.ClientID + ",";
                     }
                     // Removes the single trailing comma left by the loop.
-                    _resolvedAdditionalFields = _resolvedAdditionalFields.TrimEnd(new char[1] { ',' });
+                    _resolvedAdditionalFields = _resolvedAdditionalFields.TrimEnd(new char[] { ',' });
                 }
             }
 

@@ -187,7 +187,7 @@ namespace BriroRen.AdvancedAutoSuggest
                 // Splits on either a raw or a URL-encoded pipe. Empty parts are dropped, so "key|"
                 // or a value containing another pipe yields a count other than two and the entry
                 // is ignored.
-                string[] keyValue = param.Split(new string[2] { "%7C", "|" }, StringSplitOptions.RemoveEmptyEntries);
+                string[] keyValue = param.Split(new string[] { "%7C", "|" }, StringSplitOptions.RemoveEmptyEntries);
                 if (keyValue.Length == 2)
                 {
                     string key = keyValue[0];
