@@ -58,8 +58,7 @@ namespace BriroRen.AdvancedAutoSuggest
             // A null array throws here, and an empty array produces [].
             for (int i = 0; i < items.Length; i++)
             {
-                SuggestionItem item = items[i];
-                item.ToJSON(sb, tryValue);
+                items[i].ToJSON(sb, tryValue);
                 // Commas are placed only between items, because a trailing comma would not be
                 // valid JSON.
                 if (i < items.Length - 1)//do not add coma after last item
